@@ -161,6 +161,7 @@ namespace WixInstaller {
             this.extToolStripMenuItem.Name = "extToolStripMenuItem";
             this.extToolStripMenuItem.Size = new System.Drawing.Size(237, 22);
             this.extToolStripMenuItem.Text = "Ext";
+            this.extToolStripMenuItem.Click += new System.EventHandler(this.extToolStripMenuItem_Click);
             // 
             // label1
             // 

@@ -590,6 +590,11 @@ namespace WixInstaller
             MessageBox.Show("Completed");
         }
 
+        private void extToolStripMenuItem_Click(object sender, EventArgs e)
+        {
+            this.Close();
+        }
+
         private void dgvComponents_CellLeave(object sender, DataGridViewCellEventArgs e)
         {
             // Only leaving the include cell of a folder row starts the timer. The check box value

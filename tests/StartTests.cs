@@ -44,5 +44,18 @@ namespace WixInstaller.Tests
             Assert.Equal("$(var.DeliveryLocation)", ConfigurationManager.AppSettings["DeliveryLocationVar"]);
             Assert.Equal("$(var.DeliveryLocation)", rootVar);
         }
+   
+        [Fact]
+        public void ExtClosesTheWindow()
+        {
+            bool closed = false;
+            RunMain(form =>
+            {
+                Driver.Field<ToolStripMenuItem>(form, "extToolStripMenuItem").PerformClick();
+                closed = form.IsDisposed;
+                form.Close();
+            });
+            Assert.True(closed);
+        }
     }
 }
