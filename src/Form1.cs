@@ -100,6 +100,7 @@ namespace WixInstaller
             // is case-sensitive, so the textbox must match the real path's casing.
             cFolder.Path = folder.FullName.Replace(tbRootFolder.Text, tbRootVar.Text);
             cFolder.FileComponents = new List<CFile>();
+            cFolder.IsInclude = true;
             folderList.Add(cFolder);
 
             FileInfo[] files = folder.GetFiles();
