@@ -27,6 +27,9 @@ namespace WixInstaller.Tests
         public Driver()
         {
             Directory.CreateDirectory(Root);
+            // Mono's file dialogs fall back to the desktop folder, and stop on a message box
+            // where it is missing.
+            Directory.CreateDirectory(Environment.GetFolderPath(Environment.SpecialFolder.DesktopDirectory));
             timer.Interval = 50;
             timer.Tick += AnswerDialog;
             timer.Start();
@@ -68,7 +71,12 @@ namespace WixInstaller.Tests
             {
                 answers.Enqueue(path);
             }
-            typeof(Form1).GetMethod(handler, PRIVATE).Invoke(Form, new object[] { null, EventArgs.Empty });
+            Call(handler, null, EventArgs.Empty);
+        }
+
+        public void Call(string method, params object[] args)
+        {
+            typeof(Form1).GetMethod(method, PRIVATE).Invoke(Form, args);
         }
 
         public string Cell(int row, int col)
@@ -106,14 +114,14 @@ namespace WixInstaller.Tests
                 return;
             }
             FieldInfo message = dialog.GetType().GetField("msgbox_text", PRIVATE);
-            Control tree = dialog.Controls.OfType<TreeView>().FirstOrDefault();
+            FieldInfo owner = dialog.GetType().GetField("owner", PRIVATE);
             if (message != null)
             {
                 Messages.Add((string)message.GetValue(dialog));
             }
-            else if (tree != null)
+            else if (owner.GetValue(dialog) is FolderBrowserDialog)
             {
-                tree.GetType().GetMethod("SetSelectedPath", PRIVATE).Invoke(tree, new object[] { answers.Dequeue() });
+                ((FolderBrowserDialog)owner.GetValue(dialog)).SelectedPath = answers.Dequeue();
             }
             else
             {
