@@ -101,14 +101,28 @@ namespace WixInstaller.Tests
             }
         }
 
+        /// <summary>
+        /// Lists a.dll and bin/b.exe, sets bin's Directory, Feature and Condition, and fills the
+        /// rest with Auto Gen.
+        /// </summary>
+        private static string Listed(Driver d)
+        {
+            string root = d.Tree("a.dll", "bin/b.exe");
+            d.Click("newToolStripMenuItem_Click", root);
+            for (int col = 4; col <= 6; col++)
+            {
+                d.Grid.Rows[d.Row("bin")].Cells[col].Value = "v" + col;
+            }
+            d.Click("btnAutoGen_Click");
+            return root;
+        }
+
         [Fact]
         public void SaveAsWritesRootLinesThenALineForEachRow()
         {
             using (Driver d = new Driver())
             {
-                string root = d.Tree("a.dll", "bin/b.exe");
-                d.Click("newToolStripMenuItem_Click", root);
-                d.Click("btnAutoGen_Click");
+                string root = Listed(d);
                 string saved = Path.Combine(d.Root, "saved.txt");
                 d.Click("saveAsToolStripMenuItem1_Click", saved);
 
@@ -127,9 +141,7 @@ namespace WixInstaller.Tests
             using (Driver d = new Driver())
             {
                 Driver.Field<TextBox>(d.Form, "tbRootVar").Text = "$(var.Other)";
-                string root = d.Tree("a.dll", "bin/b.exe");
-                d.Click("newToolStripMenuItem_Click", root);
-                d.Click("btnAutoGen_Click");
+                string root = Listed(d);
                 d.Grid.Rows[d.Row("b.exe")].Cells[9].Value = false;
                 string saved = Path.Combine(d.Root, "saved.txt");
                 d.Click("saveAsToolStripMenuItem1_Click", saved);
@@ -252,7 +264,7 @@ namespace WixInstaller.Tests
                 string version = " DefaultVersion=\"$(var.MainVersion)\"";
                 string expected = string.Join(NL, "",
                     "<!-- " + root + " -->",
-                    Component(d, "a.dll", (root == "" ? "" : " Directory=\"" + root + "\"") + ">" + NL + "\t<Condition><![CDATA[VersionNT]]></Condition>", version),
+                    Component(d, "a.dll", ">" + NL + "\t<Condition><![CDATA[VersionNT]]></Condition>", version),
                     "",
                     "<!-- " + bin + " -->",
                     Component(d, "b.exe", " Directory=\"" + bin + "\">", version),
