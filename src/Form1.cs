@@ -26,7 +26,10 @@ namespace WixInstaller
 
         private void newToolStripMenuItem_Click(object sender, EventArgs e)
         {
-            folderBrowserDialog1.ShowDialog();
+            if (folderBrowserDialog1.ShowDialog() != DialogResult.OK)
+            {
+                return;
+            }
             rootFolder = folderBrowserDialog1.SelectedPath;
             tbRootFolder.Text = rootFolder;
             if (!string.IsNullOrEmpty(rootFolder))
@@ -358,7 +361,10 @@ namespace WixInstaller
         {
             saveFileDialog1.Filter = "Text Files | *.txt";
             saveFileDialog1.DefaultExt = "txt";
-            saveFileDialog1.ShowDialog();
+            if (saveFileDialog1.ShowDialog() != DialogResult.OK)
+            {
+                return;
+            }
             fileSaved = saveFileDialog1.FileName;
             if (!string.IsNullOrEmpty(fileSaved))
             {
@@ -397,7 +403,10 @@ namespace WixInstaller
         {
             openFileDialog1.Filter = "Text Files | *.txt";
             openFileDialog1.DefaultExt = "txt";
-            openFileDialog1.ShowDialog();
+            if (openFileDialog1.ShowDialog() != DialogResult.OK)
+            {
+                return;
+            }
             fileSaved = openFileDialog1.FileName;
             if (string.IsNullOrEmpty(fileSaved))
             {
@@ -525,7 +534,10 @@ namespace WixInstaller
         {
             saveFileDialog1.Filter = "XML Files | *.xml";
             saveFileDialog1.DefaultExt = "xml";
-            saveFileDialog1.ShowDialog();
+            if (saveFileDialog1.ShowDialog() != DialogResult.OK)
+            {
+                return;
+            }
             String dest = saveFileDialog1.FileName;
             if (string.IsNullOrEmpty(dest))
             {
@@ -552,7 +564,10 @@ namespace WixInstaller
         {
             saveFileDialog1.Filter = "XML Files | *.xml";
             saveFileDialog1.DefaultExt = "xml";
-            saveFileDialog1.ShowDialog();
+            if (saveFileDialog1.ShowDialog() != DialogResult.OK)
+            {
+                return;
+            }
             String dest = saveFileDialog1.FileName;
             if (string.IsNullOrEmpty(dest))
             {

@@ -13,7 +13,8 @@ namespace WixInstaller.Tests
 {
     /// <summary>
     /// Drives a real Form1 through its own handlers. A WinForms timer answers each dialog they
-    /// open with the next queued path and accepts each message box, keeping its text.
+    /// open with the next queued path, or cancels it on a null one, and accepts each message
+    /// box, keeping its text.
     /// </summary>
     class Driver : IDisposable
     {
@@ -118,6 +119,12 @@ namespace WixInstaller.Tests
             if (message != null)
             {
                 Messages.Add((string)message.GetValue(dialog));
+            }
+            else if (answers.Peek() == null)
+            {
+                answers.Dequeue();
+                ((Button)dialog.CancelButton).PerformClick();
+                return;
             }
             else if (owner.GetValue(dialog) is FolderBrowserDialog)
             {

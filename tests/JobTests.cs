@@ -28,6 +28,11 @@ namespace WixInstaller.Tests
                     Assert.Equal("", d.Cell(folder, 3) + d.Cell(folder, 7) + d.Cell(folder, 8));
                 }
                 Assert.Equal("Root Folder: " + root + "; Folder No: 3; File No: 3", Driver.Field<StatusStrip>(d.Form, "statusStrip1").Items[0].Text);
+
+                d.Grid.Rows[1].Cells[5].Value = "Typed";
+                d.Click("newToolStripMenuItem_Click", (string)null);
+                Assert.Equal(root, Driver.Field<TextBox>(d.Form, "tbRootFolder").Text);
+                Assert.Equal("Typed", d.Cell(1, 5));
             }
         }
 
@@ -131,6 +136,9 @@ namespace WixInstaller.Tests
                     (d.Cell(row, 10) == "True" ? folderFields : Enumerable.Range(0, 10)).Select(col => d.Cell(row, col)))).ToArray();
                 Assert.Equal(new[] { root, d.RootVar }.Concat(rows), File.ReadAllLines(saved));
                 Assert.Equal(new[] { 7, 10, 7, 10 }, rows.Select(row => row.Split('|').Length));
+
+                d.Click("saveAsToolStripMenuItem1_Click", (string)null);
+                Assert.Single(d.Messages);
             }
         }
 
@@ -153,6 +161,10 @@ namespace WixInstaller.Tests
                 Assert.Equal(root, Driver.Field<TextBox>(d.Form, "tbRootFolder").Text);
                 Assert.Equal("$(var.Other)", d.RootVar);
                 Assert.Equal(columns, Enumerable.Range(0, 11).Select(d.Column));
+
+                d.Grid.Rows[1].Cells[5].Value = "Unsaved";
+                d.Click("openToolStripMenuItem_Click", (string)null);
+                Assert.Equal("Unsaved", d.Cell(1, 5));
             }
         }
 
@@ -229,6 +241,7 @@ namespace WixInstaller.Tests
                 Prepare(d);
                 string dest = Path.Combine(d.Root, "components.xml");
                 d.Click("generateComponentsXMLToolStripMenuItem_Click", dest);
+                d.Click("generateComponentsXMLToolStripMenuItem_Click", (string)null);
 
                 string version = " DefaultVersion=\"$(var.MainVersion)\"";
                 string expected = string.Join(NL,
@@ -256,6 +269,7 @@ namespace WixInstaller.Tests
                 d.Grid.Rows[d.Row("c.txt")].Cells[9].Value = false;
                 string dest = Path.Combine(d.Root, "components2.xml");
                 d.Click("generateComponentsXMLToolStripMenuItem2_Click", dest);
+                d.Click("generateComponentsXMLToolStripMenuItem2_Click", (string)null);
 
                 string root = d.Cell(d.Row("delivery"), 2);
                 string bin = d.Cell(d.Row("bin"), 2);
