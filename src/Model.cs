@@ -112,9 +112,10 @@ namespace WixInstaller
             {
                 this.Directory = string.Empty;
             }
-            // Id is left unconverted here, so its hyphens stay. The Feature slot is always empty
-            // and is removed below, and the caller's directoryRef fills the Directory slot.
-            string result = string.Format(template, this.Id, this.GuidStr, string.Empty, condition, this.FileId.Replace("-", "_"), this.Source, directoryRef);
+            // Hyphens in Id and FileId become underscores, as in ToString. The Feature slot is
+            // always empty and is removed below, and the caller's directoryRef fills the
+            // Directory slot.
+            string result = string.Format(template, this.Id.Replace("-", "_"), this.GuidStr, string.Empty, condition, this.FileId.Replace("-", "_"), this.Source, directoryRef);
             //remove empty attributes
             result = result.Replace(" Feature=\"\"", "");
             result = result.Replace(" Directory=\"\"", "");

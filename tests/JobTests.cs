@@ -208,6 +208,7 @@ namespace WixInstaller.Tests
             d.Click("btnAutoGen_Click");
             d.Grid.Rows[d.Row("a.dll")].Cells[4].Value = "INSTALLDIR";
             d.Grid.Rows[d.Row("a.dll")].Cells[6].Value = "VersionNT";
+            d.Grid.Rows[d.Row("b.exe")].Cells[2].Value = "cmp-b";
             d.Grid.Rows[d.Row("b.exe")].Cells[4].Value = "BINDIR";
             d.Grid.Rows[d.Row("b.exe")].Cells[5].Value = "Main";
             d.Grid.Rows[d.Row("skip")].Cells[9].Value = false;
@@ -216,7 +217,7 @@ namespace WixInstaller.Tests
         private static string Component(Driver d, string name, string head, string version)
         {
             int row = d.Row(name);
-            return "<Component Id=\"" + d.Cell(row, 2) + "\" Guid=\"" + d.Cell(row, 3) + "\"" + head + NL
+            return "<Component Id=\"" + d.Cell(row, 2).Replace("-", "_") + "\" Guid=\"" + d.Cell(row, 3) + "\"" + head + NL
                 + "\t<File Id=\"" + d.Cell(row, 7) + "\" Source=\"" + d.Cell(row, 8) + "\" KeyPath=\"yes\"" + version + " />" + NL
                 + "</Component>";
         }
