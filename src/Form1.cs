@@ -98,10 +98,10 @@ namespace WixInstaller
 
             CFolder cFolder = new CFolder();
             cFolder.Name = folder.Name;
-            // Paths are stored with the root folder text replaced by the root variable. This makes
+            // Paths are stored with the root folder replaced by the root variable. This makes
             // saved data and generated ids independent of where the tree lies on disk. The match
-            // is case-sensitive, so the textbox must match the real path's casing.
-            cFolder.Path = folder.FullName.Replace(tbRootFolder.Text, tbRootVar.Text);
+            // is case-sensitive, so the root folder must match the real path's casing.
+            cFolder.Path = folder.FullName.Replace(rootFolder, tbRootVar.Text);
             cFolder.FileComponents = new List<CFile>();
             cFolder.IsInclude = true;
             folderList.Add(cFolder);
@@ -111,7 +111,7 @@ namespace WixInstaller
             {
                 CFile cFile = new CFile();
                 cFile.Name = file.Name;
-                cFile.Path = file.DirectoryName.Replace(tbRootFolder.Text, tbRootVar.Text);
+                cFile.Path = file.DirectoryName.Replace(rootFolder, tbRootVar.Text);
                 cFile.IsInclude = true;
                 cFolder.FileComponents.Add(cFile);
             }
@@ -555,7 +555,7 @@ namespace WixInstaller
                 }
             }
             sb.Append("<!-- Folder / Directory structure -->").Append(Environment.NewLine);
-            sb.Append(new Helper().PrintDirectoryStructure(tbRootFolder.Text,tbRootVar.Text,folderList));
+            sb.Append(new Helper().PrintDirectoryStructure(tbRootFolder.Text.TrimEnd('\\'),tbRootVar.Text,folderList));
             File.WriteAllText(dest, sb.ToString());
             MessageBox.Show("Completed");
         }
@@ -601,7 +601,7 @@ namespace WixInstaller
             sb.Append(dirList.ToString());
             sb.Append(dirRefList.ToString());
             sb.Append("<!-- Folder / Directory structure -->").Append(Environment.NewLine);
-            sb.Append(new Helper().PrintDirectoryStructure(tbRootFolder.Text, tbRootVar.Text, folderList));
+            sb.Append(new Helper().PrintDirectoryStructure(tbRootFolder.Text.TrimEnd('\\'), tbRootVar.Text, folderList));
             File.WriteAllText(dest, sb.ToString());
             MessageBox.Show("Completed");
         }

@@ -97,6 +97,11 @@ namespace WixInstaller.Tests
                 Assert.Equal(new[] { "b.exe", "bin", "delivery", "new.txt" }, d.Column(1).OrderBy(name => name, StringComparer.Ordinal));
                 Assert.Equal("Typed", d.Cell(d.Row("b.exe"), 5));
 
+                Driver.Field<TextBox>(d.Form, "tbRootFolder").Text = root + "\\";
+                d.Click("btnReload_Click");
+                Assert.Equal(d.RootVar, d.Cell(0, 0));
+                Assert.Equal("Typed", d.Cell(d.Row("b.exe"), 5));
+
                 string[] before = d.Column(1);
                 Driver.Field<TextBox>(d.Form, "tbRootFolder").Text = Path.Combine(d.Root, "missing");
                 d.Click("btnReload_Click");
@@ -268,6 +273,7 @@ namespace WixInstaller.Tests
             {
                 Prepare(d);
                 d.Grid.Rows[d.Row("c.txt")].Cells[9].Value = false;
+                Driver.Field<TextBox>(d.Form, "tbRootFolder").Text += "\\";
                 string dest = Path.Combine(d.Root, "components2.xml");
                 d.Click("generateComponentsXMLToolStripMenuItem2_Click", dest);
                 d.Click("generateComponentsXMLToolStripMenuItem2_Click", (string)null);
