@@ -638,9 +638,10 @@ namespace WixInstaller
                     String curPath = dgvComponents.Rows[lastRowIndex].Cells[0].Value.ToString();
                     for (int i = 0; i < dgvComponents.Rows.Count; i++)
                     {
-                        // Every row whose path contains the folder's path takes the folder's
-                        // include value. This covers its files and all nested folders.
-                        if (dgvComponents.Rows[i].Cells[0].Value.ToString().Contains(curPath) && i != lastRowIndex)
+                        // Every row whose path is the folder's path or lies under it takes the
+                        // folder's include value. This covers its files and all nested folders.
+                        String rowPath = dgvComponents.Rows[i].Cells[0].Value.ToString();
+                        if ((rowPath.Equals(curPath) || rowPath.StartsWith(curPath + Path.DirectorySeparatorChar)) && i != lastRowIndex)
                         {
                             dgvComponents.Rows[i].Cells[9].Value = value;
                         }

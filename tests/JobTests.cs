@@ -305,13 +305,14 @@ namespace WixInstaller.Tests
         {
             using (Driver d = new Driver())
             {
-                d.Click("newToolStripMenuItem_Click", d.Tree("a.dll", "bin/b.exe", "bin/lib/c.txt"));
+                d.Click("newToolStripMenuItem_Click", d.Tree("a.dll", "bin/b.exe", "bin/lib/c.txt", "bin2/x.txt"));
                 int bin = d.Row("bin");
                 d.Grid.Rows[bin].Cells[9].Value = false;
                 d.Call("dgvComponents_CellLeave", d.Grid, new DataGridViewCellEventArgs(9, bin));
                 d.Pump();
 
-                Assert.Equal(new[] { "True", "True", "False", "False", "False", "False" }, d.Column(9));
+                string[] names = { "delivery", "a.dll", "bin", "b.exe", "lib", "c.txt", "bin2", "x.txt" };
+                Assert.Equal(new[] { "True", "True", "False", "False", "False", "False", "True", "True" }, names.Select(name => d.Cell(d.Row(name), 9)));
             }
         }
     }
