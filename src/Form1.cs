@@ -128,7 +128,7 @@ namespace WixInstaller
             // Trailing backslashes are trimmed so the root matches the form that GetTreeFolder and
             // the saved file use. Rebuilding the grid from its own rows fills every empty id,
             // GUID, file id and source, and keeps any value the user typed.
-            rootFolder = tbRootFolder.Text.Trim('\\');
+            rootFolder = tbRootFolder.Text.TrimEnd('\\');
             IList<CFolder> folderList = getDataFromTable();
             populateDataToTable(folderList);
         }
@@ -307,7 +307,7 @@ namespace WixInstaller
 
         private void btnReload_Click(object sender, EventArgs e)
         {
-            rootFolder = tbRootFolder.Text.Trim('\\');
+            rootFolder = tbRootFolder.Text.TrimEnd('\\');
             // The existence check comes before any scan, so a bad root never clears the grid.
             if (!Directory.Exists(rootFolder))
             {
