@@ -35,17 +35,17 @@ namespace WixInstaller {
 		private System.Windows.Forms.TextBox tbRootVar;
 		private System.Windows.Forms.StatusStrip statusStrip1;
 		private System.Windows.Forms.ToolStripStatusLabel toolStripStatusLabel1;
-		private System.Windows.Forms.DataGridViewTextBoxColumn Column1;
-		private System.Windows.Forms.DataGridViewTextBoxColumn Column2;
+		private System.Windows.Forms.DataGridViewTextBoxColumn colDir;
+		private System.Windows.Forms.DataGridViewTextBoxColumn colName;
 		private System.Windows.Forms.DataGridViewTextBoxColumn CmpId;
-		private System.Windows.Forms.DataGridViewTextBoxColumn Column3;
-		private System.Windows.Forms.DataGridViewTextBoxColumn Column10;
-		private System.Windows.Forms.DataGridViewTextBoxColumn Column4;
-		private System.Windows.Forms.DataGridViewTextBoxColumn Column5;
-		private System.Windows.Forms.DataGridViewTextBoxColumn Column9;
-		private System.Windows.Forms.DataGridViewTextBoxColumn Column6;
-		private System.Windows.Forms.DataGridViewCheckBoxColumn Column7;
-		private System.Windows.Forms.DataGridViewCheckBoxColumn Column8;
+		private System.Windows.Forms.DataGridViewTextBoxColumn colGuid;
+		private System.Windows.Forms.DataGridViewTextBoxColumn colDirectory;
+		private System.Windows.Forms.DataGridViewTextBoxColumn colFeature;
+		private System.Windows.Forms.DataGridViewTextBoxColumn colCondition;
+		private System.Windows.Forms.DataGridViewTextBoxColumn colFileId;
+		private System.Windows.Forms.DataGridViewTextBoxColumn colSource;
+		private System.Windows.Forms.DataGridViewCheckBoxColumn colIsInclude;
+		private System.Windows.Forms.DataGridViewCheckBoxColumn colIsFolder;
 		private System.Windows.Forms.Timer timer1;
 		private System.Windows.Forms.ToolStripMenuItem generateComponentsXMLToolStripMenuItem2;
 		
@@ -78,17 +78,17 @@ namespace WixInstaller {
             this.btnReload = new System.Windows.Forms.Button();
             this.groupBox1 = new System.Windows.Forms.GroupBox();
             this.dgvComponents = new System.Windows.Forms.DataGridView();
-            this.Column1 = new System.Windows.Forms.DataGridViewTextBoxColumn();
-            this.Column2 = new System.Windows.Forms.DataGridViewTextBoxColumn();
+            this.colDir = new System.Windows.Forms.DataGridViewTextBoxColumn();
+            this.colName = new System.Windows.Forms.DataGridViewTextBoxColumn();
             this.CmpId = new System.Windows.Forms.DataGridViewTextBoxColumn();
-            this.Column3 = new System.Windows.Forms.DataGridViewTextBoxColumn();
-            this.Column10 = new System.Windows.Forms.DataGridViewTextBoxColumn();
-            this.Column4 = new System.Windows.Forms.DataGridViewTextBoxColumn();
-            this.Column5 = new System.Windows.Forms.DataGridViewTextBoxColumn();
-            this.Column9 = new System.Windows.Forms.DataGridViewTextBoxColumn();
-            this.Column6 = new System.Windows.Forms.DataGridViewTextBoxColumn();
-            this.Column7 = new System.Windows.Forms.DataGridViewCheckBoxColumn();
-            this.Column8 = new System.Windows.Forms.DataGridViewCheckBoxColumn();
+            this.colGuid = new System.Windows.Forms.DataGridViewTextBoxColumn();
+            this.colDirectory = new System.Windows.Forms.DataGridViewTextBoxColumn();
+            this.colFeature = new System.Windows.Forms.DataGridViewTextBoxColumn();
+            this.colCondition = new System.Windows.Forms.DataGridViewTextBoxColumn();
+            this.colFileId = new System.Windows.Forms.DataGridViewTextBoxColumn();
+            this.colSource = new System.Windows.Forms.DataGridViewTextBoxColumn();
+            this.colIsInclude = new System.Windows.Forms.DataGridViewCheckBoxColumn();
+            this.colIsFolder = new System.Windows.Forms.DataGridViewCheckBoxColumn();
             this.openFileDialog1 = new System.Windows.Forms.OpenFileDialog();
             this.saveFileDialog1 = new System.Windows.Forms.SaveFileDialog();
             this.folderBrowserDialog1 = new System.Windows.Forms.FolderBrowserDialog();
@@ -214,86 +214,86 @@ namespace WixInstaller {
                         | System.Windows.Forms.AnchorStyles.Right)));
             this.dgvComponents.ColumnHeadersHeightSizeMode = System.Windows.Forms.DataGridViewColumnHeadersHeightSizeMode.AutoSize;
             this.dgvComponents.Columns.AddRange(new System.Windows.Forms.DataGridViewColumn[] {
-            this.Column1,
-            this.Column2,
+            this.colDir,
+            this.colName,
             this.CmpId,
-            this.Column3,
-            this.Column10,
-            this.Column4,
-            this.Column5,
-            this.Column9,
-            this.Column6,
-            this.Column7,
-            this.Column8});
+            this.colGuid,
+            this.colDirectory,
+            this.colFeature,
+            this.colCondition,
+            this.colFileId,
+            this.colSource,
+            this.colIsInclude,
+            this.colIsFolder});
             this.dgvComponents.Location = new System.Drawing.Point(7, 20);
             this.dgvComponents.Name = "dgvComponents";
             this.dgvComponents.Size = new System.Drawing.Size(976, 382);
             this.dgvComponents.TabIndex = 0;
             this.dgvComponents.CellLeave += new System.Windows.Forms.DataGridViewCellEventHandler(this.dgvComponents_CellLeave);
             // 
-            // Column1
+            // colDir
             // 
-            this.Column1.HeaderText = "Dir";
-            this.Column1.Name = "Column1";
-            this.Column1.ReadOnly = true;
+            this.colDir.HeaderText = "Dir";
+            this.colDir.Name = "colDir";
+            this.colDir.ReadOnly = true;
             // 
-            // Column2
+            // colName
             // 
-            this.Column2.HeaderText = "Name";
-            this.Column2.Name = "Column2";
-            this.Column2.ReadOnly = true;
+            this.colName.HeaderText = "Name";
+            this.colName.Name = "colName";
+            this.colName.ReadOnly = true;
             // 
             // CmpId
             // 
             this.CmpId.HeaderText = "CmpId";
             this.CmpId.Name = "CmpId";
             // 
-            // Column3
+            // colGuid
             // 
-            this.Column3.HeaderText = "Guid";
-            this.Column3.Name = "Column3";
+            this.colGuid.HeaderText = "Guid";
+            this.colGuid.Name = "colGuid";
             // 
-            // Column10
+            // colDirectory
             // 
-            this.Column10.HeaderText = "Directory";
-            this.Column10.Name = "Column10";
+            this.colDirectory.HeaderText = "Directory";
+            this.colDirectory.Name = "colDirectory";
             // 
-            // Column4
+            // colFeature
             // 
-            this.Column4.HeaderText = "Feature";
-            this.Column4.Name = "Column4";
+            this.colFeature.HeaderText = "Feature";
+            this.colFeature.Name = "colFeature";
             // 
-            // Column5
+            // colCondition
             // 
-            this.Column5.HeaderText = "Condition";
-            this.Column5.Name = "Column5";
+            this.colCondition.HeaderText = "Condition";
+            this.colCondition.Name = "colCondition";
             // 
-            // Column9
+            // colFileId
             // 
-            this.Column9.HeaderText = "FileId";
-            this.Column9.Name = "Column9";
+            this.colFileId.HeaderText = "FileId";
+            this.colFileId.Name = "colFileId";
             // 
-            // Column6
+            // colSource
             // 
-            this.Column6.HeaderText = "Source";
-            this.Column6.Name = "Column6";
+            this.colSource.HeaderText = "Source";
+            this.colSource.Name = "colSource";
             // 
-            // Column7
+            // colIsInclude
             // 
-            this.Column7.DataPropertyName = "dgvIsInclude";
-            this.Column7.FalseValue = "False";
-            this.Column7.HeaderText = "Is Include";
-            this.Column7.Name = "Column7";
-            this.Column7.Resizable = System.Windows.Forms.DataGridViewTriState.False;
-            this.Column7.TrueValue = "True";
-            this.Column7.Width = 60;
+            this.colIsInclude.DataPropertyName = "dgvIsInclude";
+            this.colIsInclude.FalseValue = "False";
+            this.colIsInclude.HeaderText = "Is Include";
+            this.colIsInclude.Name = "colIsInclude";
+            this.colIsInclude.Resizable = System.Windows.Forms.DataGridViewTriState.False;
+            this.colIsInclude.TrueValue = "True";
+            this.colIsInclude.Width = 60;
             // 
-            // Column8
+            // colIsFolder
             // 
-            this.Column8.HeaderText = "Is Folder";
-            this.Column8.Name = "Column8";
-            this.Column8.ReadOnly = true;
-            this.Column8.Width = 60;
+            this.colIsFolder.HeaderText = "Is Folder";
+            this.colIsFolder.Name = "colIsFolder";
+            this.colIsFolder.ReadOnly = true;
+            this.colIsFolder.Width = 60;
             // 
             // openFileDialog1
             // 
