@@ -261,7 +261,7 @@ namespace WixInstaller
                     // Condition therefore flows down the tree one level at a time. Directory is
                     // not inherited between folders.
                     int lastIndex = path.LastIndexOf("\\");
-                    string parentPath = lastIndex >= 0 ? path.Substring(0, path.LastIndexOf("\\")) : path;
+                    string parentPath = lastIndex >= 0 ? path.Substring(0, lastIndex) : path;
                     CFolder cParentFolder = GetCFolder(folderList, parentPath);
                     if (cParentFolder != null)
                     {
@@ -378,8 +378,8 @@ namespace WixInstaller
             // A folder line has 7 fields and a file line has 10. getDataFromFile tells them apart
             // by field count alone. A "|" inside any value changes the count, and that line is
             // skipped when the file is read back.
-            string f1Format = "{0}" + SEPARATOR + "{1}" + SEPARATOR + "{2}" + SEPARATOR + "{3}" + SEPARATOR + "{4}" + SEPARATOR + "{5}" + SEPARATOR + "{6}"; //folder
-            string f2Format = "{0}" + SEPARATOR + "{1}" + SEPARATOR + "{2}" + SEPARATOR + "{3}" + SEPARATOR + "{4}" + SEPARATOR + "{5}" + SEPARATOR + "{6}" + SEPARATOR + "{7}" + SEPARATOR + "{8}" + SEPARATOR + "{9}"; //file
+            string folderFormat = "{0}" + SEPARATOR + "{1}" + SEPARATOR + "{2}" + SEPARATOR + "{3}" + SEPARATOR + "{4}" + SEPARATOR + "{5}" + SEPARATOR + "{6}";
+            string fileFormat = "{0}" + SEPARATOR + "{1}" + SEPARATOR + "{2}" + SEPARATOR + "{3}" + SEPARATOR + "{4}" + SEPARATOR + "{5}" + SEPARATOR + "{6}" + SEPARATOR + "{7}" + SEPARATOR + "{8}" + SEPARATOR + "{9}";
             IList<CFolder> folderList = getDataFromTable();
             StringBuilder sb = new StringBuilder();
             // The first two lines hold the root folder and the root variable. Open reads them back
@@ -388,11 +388,11 @@ namespace WixInstaller
             sb.Append(tbRootVar.Text).Append(Environment.NewLine);
             foreach (CFolder f in folderList)
             {
-                string line = string.Format(f1Format, f.Path, f.Name, f.Id, f.Directory, f.Feature, f.Condition, f.IsInclude);
+                string line = string.Format(folderFormat, f.Path, f.Name, f.Id, f.Directory, f.Feature, f.Condition, f.IsInclude);
                 sb.Append(line).Append(Environment.NewLine);
                 foreach (CFile file in f.FileComponents)
                 {
-                    line = string.Format(f2Format, file.Path, file.Name, file.Id, file.GuidStr, file.Directory, file.Feature, file.Condition, file.FileId, file.Source, file.IsInclude);
+                    line = string.Format(fileFormat, file.Path, file.Name, file.Id, file.GuidStr, file.Directory, file.Feature, file.Condition, file.FileId, file.Source, file.IsInclude);
                     sb.Append(line).Append(Environment.NewLine);
                 }
             }
